@@ -1,0 +1,10 @@
+using System;
+
+namespace LinqToObjects
+{
+    [Serializable]
+    class Contact
+    {
+        public string Name { get; set; }
+    }
+}
