@@ -11,13 +11,13 @@ namespace LinqToObjects
 {
     class Serializer
     {
-        public static void Serialize(string strPath, List<Contact> myFile)
+        public static void Serialize(string strPath, List<Contact> contacts)
         {
             FileStream fs = new FileStream(strPath, FileMode.OpenOrCreate);
             BinaryFormatter formatter = new BinaryFormatter();
             try
             {
-                formatter.Serialize(fs, myFile);
+                formatter.Serialize(fs, contacts);
                 fs.Close();
             }
             catch (SerializationException err)
