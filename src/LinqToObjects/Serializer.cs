@@ -29,22 +29,22 @@ namespace LinqToObjects
         public static List<Contact> Deserialize(string strPath)
         {
             FileStream fs = new FileStream(strPath, FileMode.Open);
-            List<Contact> temp = new List<Contact>();
+            List<Contact> contacts = new List<Contact>();
 
             try
             {
                 BinaryFormatter formatter = new BinaryFormatter();
                 formatter.Binder = new ContactBinder();
 
-                temp = (List<Contact>)formatter.Deserialize(fs);
+                contacts = (List<Contact>)formatter.Deserialize(fs);
                 fs.Close();
 
-                return temp;
+                return contacts;
             }
             catch (SerializationException err)
             {
                 MessageBox.Show(err.StackTrace, err.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return temp;
+                return contacts;
             }
         }
 
